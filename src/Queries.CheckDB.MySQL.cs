@@ -12,6 +12,24 @@ namespace HelpersAutoprov
             private partial class MySQL : HelpersObnorelPublic.SQL2.MySQL.CheckDB
             {
                 /// <summary>
+                /// Runs the ten table checks below in order; useInternRequest goes on to the
+                /// license code table.
+                /// </summary>
+                internal static void CheckTables(bool useInternRequest)
+                {
+                    poll_reload();
+                    poll_messages();
+                    poll_counter();
+                    poll_incoming();
+                    schemes();
+                    db_logs();
+                    ninja_keys_license_codes(useInternRequest);
+                    ninja_keys_license_codes_phoneids();
+                    ninja_keys_license_codes_params();
+                    ninja_keys_license_codes_logs();
+                }
+
+                /// <summary>
                 /// Describes the poll reload table and hands it to SQL2.CheckDBTable, which
                 /// compares it against the database table named by DB.GetTableName.
                 /// </summary>

@@ -203,7 +203,7 @@ namespace HelpersAutoprov
                     fields.Add(new TableField("Lastname", FieldType.TEXT, "Firstname"));
                     fields.Add(new TableField("Company", FieldType.TEXT, "Lastname"));
                     fields.Add(new TableField("CustomerNumber2", FieldType.MySQL_CHAR_32, "Company"));
-                    fields.Add(new TableField("CreatedDate", FieldType.MySQL_DATETIME, "Company"));
+                    fields.Add(new TableField("CreatedDate", FieldType.MySQL_DATETIME, "CustomerNumber2"));
                     fields.Add(new TableField("ChangedDate", FieldType.MySQL_DATETIME, "CreatedDate"));
                     fields.Add(new TableField("RoboTimeStamp", FieldType.MySQL_AUTO_TIMESTAMP, "ChangedDate", true));
                     SQL2.CheckDBTable(DB.GetTableName(AutoprovConsts.dbTables.ninja_keys_license_codes), fields);
@@ -241,7 +241,7 @@ namespace HelpersAutoprov
                     ArrayList fields = new ArrayList();
                     fields.Add(new TableField("GUID", FieldType.MySQL_CHAR_32, "", false, "", true));
                     fields.Add(new TableField("LicenseCodeGUID", FieldType.MySQL_CHAR_32, "GUID"));
-                    fields.Add(new TableField("Params", FieldType.TEXT, "IsActive"));
+                    fields.Add(new TableField("Params", FieldType.TEXT, "LicenseCodeGUID"));
                     fields.Add(new TableField("CreatedDate", FieldType.MySQL_DATETIME, "Params"));
                     fields.Add(new TableField("RoboTimeStamp", FieldType.MySQL_AUTO_TIMESTAMP, "CreatedDate", true));
                     SQL2.CheckDBTable(DB.GetTableName(AutoprovConsts.dbTables.ninja_keys_license_codes_params), fields);

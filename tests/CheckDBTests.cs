@@ -52,6 +52,21 @@ namespace HelpersAutoprov.Tests
         }
 
         [Fact]
+        public void AddsMissingColumnsInPlaceAndASecondRunChangesNothing()
+        {
+            Queries.CheckDB.CheckMySQL(true);
+            string created = Schema();
+            Execute("ALTER TABLE ninja_keys_license_codes DROP COLUMN CustomerNumber2, DROP COLUMN CreatedDate");
+            Execute("ALTER TABLE ninja_keys_license_codes_params DROP COLUMN Params, DROP COLUMN CreatedDate, DROP COLUMN RoboTimeStamp");
+            Execute("ALTER TABLE ninja_db_logs DROP COLUMN RoboTimeStamp");
+
+            Queries.CheckDB.CheckMySQL(true);
+            Assert.Equal(created, Schema());
+            Queries.CheckDB.CheckMySQL(true);
+            Assert.Equal(created, Schema());
+        }
+
+        [Fact]
         public void LicenseTableGetsTheShopColumnsOnlyWithInternRequest()
         {
             Queries.CheckDB.CheckMySQL(false);
@@ -64,6 +79,21 @@ namespace HelpersAutoprov.Tests
         private static string Columns(string table)
         {
             return Query("SELECT GROUP_CONCAT(COLUMN_NAME ORDER BY ORDINAL_POSITION) FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = DATABASE() AND TABLE_NAME = @table", table);
+        }
+
+        private static string Schema()
+        {
+            string schema = "";
+            foreach (string table in Expected.Keys)
+            {
+                using MySqlConnection connection = new MySqlConnection(SQL2.ConnectionString);
+                connection.Open();
+                using MySqlCommand command = new MySqlCommand("SHOW CREATE TABLE `" + table + "`", connection);
+                using MySqlDataReader reader = command.ExecuteReader();
+                reader.Read();
+                schema += reader.GetString(1) + "\n";
+            }
+            return schema;
         }
 
         private static string Query(string sql, string table = "")

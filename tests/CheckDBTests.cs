@@ -33,7 +33,7 @@ namespace HelpersAutoprov.Tests
             SQL2.ConnectionString = Environment.GetEnvironmentVariable("AUTOPROV_MYSQL")
                 ?? "Server=localhost;Database=autoprov_test;User ID=autoprov;Password=autoprov";
             foreach (AutoprovConsts.dbTables table in Enum.GetValues<AutoprovConsts.dbTables>())
-                Execute("DROP TABLE IF EXISTS `" + DB.GetTableName(table) + "`");
+                Query("DROP TABLE IF EXISTS `" + DB.GetTableName(table) + "`");
         }
 
         [Fact]
@@ -47,7 +47,7 @@ namespace HelpersAutoprov.Tests
             Assert.Equal("ninja_db_logs.RoboTimeStamp,ninja_keys_license_codes.RoboTimeStamp,ninja_keys_license_codes_params.RoboTimeStamp,ninja_schemes.RoboTimeStamp",
                 Query("SELECT GROUP_CONCAT(TABLE_NAME, '.', COLUMN_NAME ORDER BY TABLE_NAME) FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = DATABASE() AND COLUMN_KEY = 'MUL'"));
             Assert.Equal("0", Query("SELECT COLUMN_DEFAULT FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = DATABASE() AND TABLE_NAME = 'ninja_poll_messages' AND COLUMN_NAME = 'Deleted'"));
-            Execute("INSERT INTO ninja_poll_counter (GUID) VALUES ('a')");
+            Query("INSERT INTO ninja_poll_counter (GUID) VALUES ('a')");
             Assert.Equal("0 1", Query("SELECT CONCAT(PollCount, ' ', RoboTimeStamp IS NOT NULL) FROM ninja_poll_counter"));
         }
 
@@ -56,9 +56,9 @@ namespace HelpersAutoprov.Tests
         {
             Queries.CheckDB.CheckMySQL(true);
             string created = Schema();
-            Execute("ALTER TABLE ninja_keys_license_codes DROP COLUMN CustomerNumber2, DROP COLUMN CreatedDate");
-            Execute("ALTER TABLE ninja_keys_license_codes_params DROP COLUMN Params, DROP COLUMN CreatedDate, DROP COLUMN RoboTimeStamp");
-            Execute("ALTER TABLE ninja_db_logs DROP COLUMN RoboTimeStamp");
+            Query("ALTER TABLE ninja_keys_license_codes DROP COLUMN CustomerNumber2, DROP COLUMN CreatedDate");
+            Query("ALTER TABLE ninja_keys_license_codes_params DROP COLUMN Params, DROP COLUMN CreatedDate, DROP COLUMN RoboTimeStamp");
+            Query("ALTER TABLE ninja_db_logs DROP COLUMN RoboTimeStamp");
 
             Queries.CheckDB.CheckMySQL(true);
             Assert.Equal(created, Schema());
@@ -103,13 +103,6 @@ namespace HelpersAutoprov.Tests
             using MySqlCommand command = new MySqlCommand(sql, connection);
             command.Parameters.AddWithValue("@table", table);
             return Convert.ToString(command.ExecuteScalar());
-        }
-
-        private static void Execute(string sql)
-        {
-            using MySqlConnection connection = new MySqlConnection(SQL2.ConnectionString);
-            connection.Open();
-            new MySqlCommand(sql, connection).ExecuteNonQuery();
         }
     }
 }

@@ -1,5 +1,3 @@
-using Microsoft.VisualBasic;
-using Microsoft.VisualBasic.CompilerServices;
 using HelpersObnorelPublic;
 using System.Collections;
 
@@ -187,7 +185,7 @@ namespace HelpersAutoprov
                     // The anchor column depends on the flag. With useInternRequest set,
                     // CustomerNumber follows ShopArticleGUID, the last of the four shop columns;
                     // otherwise it follows GUID directly, since the shop columns are never added.
-                    fields.Add(new TableField("CustomerNumber", FieldType.MySQL_CHAR_32, Conversions.ToString(Interaction.IIf(useInternRequest, "ShopArticleGUID", "GUID"))));
+                    fields.Add(new TableField("CustomerNumber", FieldType.MySQL_CHAR_32, useInternRequest ? "ShopArticleGUID" : "GUID"));
                     fields.Add(new TableField("InvoiceNumber", FieldType.MySQL_CHAR_32, "CustomerNumber"));
                     fields.Add(new TableField("SchemeGUID", FieldType.MySQL_CHAR_32, "InvoiceNumber"));
                     fields.Add(new TableField("BrandID", FieldType.MySQL_CHAR_32, "SchemeGUID"));

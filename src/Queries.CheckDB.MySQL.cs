@@ -75,13 +75,10 @@ namespace HelpersAutoprov
                 }
 
                 /// <summary>
-                /// Describes the per-scheme poll counter table. The table name is resolved once
-                /// before the fields are built; the result matches the inline calls in the other
-                /// methods.
+                /// Describes the per-scheme poll counter table.
                 /// </summary>
                 private static void poll_counter()
                 {
-                    string strTable = DB.GetTableName(AutoprovConsts.dbTables.ninja_poll_counter);
                     ArrayList fields = new ArrayList();
                     fields.Add(new TableField("GUID", FieldType.MySQL_CHAR_32, "", false, "", true));
                     fields.Add(new TableField("SchemeGUID", FieldType.MySQL_CHAR_32, "GUID"));
@@ -90,7 +87,7 @@ namespace HelpersAutoprov
                     fields.Add(new TableField("PollCount", FieldType.MySQL_INT_32, "SchemeGUID", false, "0"));
                     fields.Add(new TableField("CreatedDate", FieldType.MySQL_DATETIME, "PollCount"));
                     fields.Add(new TableField("RoboTimeStamp", FieldType.MySQL_AUTO_TIMESTAMP, "CreatedDate"));
-                    SQL2.CheckDBTable(strTable, fields);
+                    SQL2.CheckDBTable(DB.GetTableName(AutoprovConsts.dbTables.ninja_poll_counter), fields);
                 }
 
                 /// <summary>
